@@ -51,16 +51,24 @@ namespace vallarex
                             {
                                 //Overwrite the found term in color
                                 int row = Console.CursorTop;
-                                // Moves back to the term's column on the same row so it is redrawn
-                                // in green over the plain copy just written. This assumes the line
-                                // did not wrap; a longer line puts the cursor on a later row.
-                                Console.SetCursorPosition(index, Console.CursorTop);
-                                Console.ForegroundColor = ConsoleColor.Green;
-                                Console.Write(searchTerm);
-                                Console.ResetColor();
-                                // Sets the cursor to the start of the next row, since the line
-                                // itself was written without a newline.
-                                Console.SetCursorPosition(0, row + 1);
+                                // Moves back to where the term stands on the screen, also when the
+                                // line wrapped, so it is redrawn in green over the plain copy just
+                                // written; the line ended on the row of its last character. A term
+                                // above the window's top is not redrawn. The width reads 0 when
+                                // output is piped with no terminal type.
+                                int width = Math.Max(1, Console.BufferWidth);
+                                int termRow = row - (line.Length - 1) / width + index / width;
+                                if (termRow >= 0)
+                                {
+                                    Console.SetCursorPosition(index % width, termRow);
+                                    Console.ForegroundColor = ConsoleColor.Green;
+                                    Console.Write(searchTerm);
+                                    Console.ResetColor();
+                                }
+                                // Back to the row where the line ended, which is then ended with a
+                                // newline, so the next output starts below and the window scrolls.
+                                Console.SetCursorPosition(0, row);
+                                Console.WriteLine();
                             }
                             searchCount++;
                             Thread.Sleep(5);
