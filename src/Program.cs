@@ -65,8 +65,9 @@ namespace vallarex
                                     Console.Write(searchTerm);
                                     Console.ResetColor();
                                 }
-                                // Back to the row where the line ended, which is then ended with a
-                                // newline, so the next output starts below and the window scrolls.
+                                // Back to the row where the line ended, then a newline that scrolls.
+                                // Sets the cursor to the start of the next row, since the line
+                                // itself was written without a newline.
                                 Console.SetCursorPosition(0, row);
                                 Console.WriteLine();
                             }
