@@ -94,8 +94,8 @@ namespace vallarex
                 Console.WriteLine("Do you want to search the doc for antoher term? (Y/N)");
                 String doAgain = Console.ReadLine();
                 // Anything other than "y" or "Y" ends the loop. If input has closed, ReadLine
-                // returns null and ToUpper throws.
-                if (doAgain.ToUpper() != "Y") { parsingDone = true; }
+                // returns null, which ends it too.
+                if (doAgain?.ToUpper() != "Y") { parsingDone = true; }
             }
 
         }
